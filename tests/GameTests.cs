@@ -53,6 +53,15 @@ public class GameTests {
         Assert.True(main.inPlay);
     }
 
+    /// <summary>Plays a round with one right answer, then a wrong one; returns the banked score.</summary>
+    static int LoseAfterOneRightAnswer() {
+        Play();
+        Program.Command(keys[Answer()]);
+        int score = (int)timer.score;
+        Program.Command(keys[(Answer() + 1) % 4]);
+        return score;
+    }
+
     [Fact]
     public void PlayRunsTheCountdownThenColoursTheCubeAndStartsTheTimer() {
         Program.Start();
@@ -103,10 +112,7 @@ public class GameTests {
 
     [Fact]
     public void LossRanksSavesSendsAndBlacksOutTheNextSide() {
-        Play();
-        Program.Command(keys[Answer()]);
-        int score = (int)timer.score;
-        Program.Command(keys[(Answer() + 1) % 4]);
+        int score = LoseAfterOneRightAnswer();
         Assert.Equal("Lose...", Text("ReadyGo"));
         Assert.Equal("lose", CameraClip());
         Assert.True(colorSwap.atGameOver);
@@ -221,10 +227,7 @@ public class GameTests {
 
     [Fact]
     public void ScoresAreReadBackOnTheNextStart() {
-        Play();
-        Program.Command(keys[Answer()]);
-        int score = (int)timer.score;
-        Program.Command(keys[(Answer() + 1) % 4]);
+        int score = LoseAfterOneRightAnswer();
         PlayerPrefs.Path = PlayerPrefs.Path;
         Program.Start();
         Program.Command("toHiScores");
