@@ -3,13 +3,13 @@ using UnityEngine.UI;
 public class buttonColChange : MonoBehaviour {
 
     public int arr;
-    private Button B;
-    private ColorBlock col;
+    private Button button;
+    private ColorBlock colors;
 
 	// Use this for initialization
 	void Start () {
-        B = GetComponent<Button>();
-        col = B.colors;
+        button = GetComponent<Button>();
+        colors = button.colors;
 	}
 	
 	// Update is called once per frame
@@ -18,13 +18,13 @@ public class buttonColChange : MonoBehaviour {
         // it follows changes made elsewhere.
         if (Main.arrayInt == arr)
         {
-            col.normalColor = Color.red;
-            B.colors = col;
+            colors.normalColor = Color.red;
+            button.colors = colors;
         }
         else
         {
-            col.normalColor = Color.magenta;
-            B.colors = col;
+            colors.normalColor = Color.magenta;
+            button.colors = colors;
         }
 	}
 }
