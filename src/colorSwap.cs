@@ -19,9 +19,9 @@ public class colorSwap : MonoBehaviour {
 	private ParticleSystem ps;
 	public GameObject thingWithPs;
 
-	private TextMesh texty;
-	private TextMesh gTexty;
-	private TextMesh hTexty;
+	private TextMesh titleText;
+	private TextMesh gameOverText;
+	private TextMesh hiScoreText;
 
 	public GameObject hiScore;
 	public GameObject gameOver;
@@ -32,9 +32,9 @@ public class colorSwap : MonoBehaviour {
 		StartCoroutine ("changeColor");
 		ps = thingWithPs.GetComponent<ParticleSystem> ();
 
-		texty = GetComponent<TextMesh> ();
-		gTexty = gameOver.GetComponent<TextMesh> ();
-		hTexty = hiScore.GetComponent<TextMesh> ();
+		titleText = GetComponent<TextMesh> ();
+		gameOverText = gameOver.GetComponent<TextMesh> ();
+		hiScoreText = hiScore.GetComponent<TextMesh> ();
 	}
 
 	void Update ()
@@ -62,15 +62,15 @@ public class colorSwap : MonoBehaviour {
 
 				if (atMain == true)
 				{
-					texty.color = Color.Lerp (Color.red, Color.magenta, t);
+					titleText.color = Color.Lerp (Color.red, Color.magenta, t);
 				}
 				if (atHiScore == true)
 				{
-					hTexty.color = Color.Lerp (Color.red, Color.magenta, t);
+					hiScoreText.color = Color.Lerp (Color.red, Color.magenta, t);
 				}
 				if (atGameOver == true)
 				{
-					gTexty.color = Color.Lerp (Color.red, Color.magenta, t);
+					gameOverText.color = Color.Lerp (Color.red, Color.magenta, t);
 				}
 
 				ps.startColor = Color.Lerp (Color.red, Color.magenta, t);
@@ -87,15 +87,15 @@ public class colorSwap : MonoBehaviour {
 
 				if (atMain == true)
 				{
-					texty.color = Color.Lerp (Color.magenta, Color.blue, t);
+					titleText.color = Color.Lerp (Color.magenta, Color.blue, t);
 				}
 				if (atHiScore == true)
 				{
-					hTexty.color = Color.Lerp (Color.magenta, Color.blue, t);
+					hiScoreText.color = Color.Lerp (Color.magenta, Color.blue, t);
 				}
 				if (atGameOver == true)
 				{
-					gTexty.color = Color.Lerp (Color.magenta, Color.blue, t);
+					gameOverText.color = Color.Lerp (Color.magenta, Color.blue, t);
 				}
 
 				ps.startColor = Color.Lerp (Color.magenta, Color.blue, t);
@@ -110,15 +110,15 @@ public class colorSwap : MonoBehaviour {
 
 				if (atMain == true)
 				{
-					texty.color = Color.Lerp (Color.blue, Color.cyan, t);
+					titleText.color = Color.Lerp (Color.blue, Color.cyan, t);
 				}
 				if (atHiScore == true)
 				{
-					hTexty.color = Color.Lerp (Color.blue, Color.cyan, t);
+					hiScoreText.color = Color.Lerp (Color.blue, Color.cyan, t);
 				}
 				if (atGameOver == true)
 				{
-					gTexty.color = Color.Lerp (Color.blue, Color.cyan, t);
+					gameOverText.color = Color.Lerp (Color.blue, Color.cyan, t);
 				}
 
 				ps.startColor = Color.Lerp (Color.blue, Color.cyan, t);
@@ -133,15 +133,15 @@ public class colorSwap : MonoBehaviour {
 
 				if (atMain == true)
 				{
-					texty.color = Color.Lerp (Color.cyan, Color.green, t);
+					titleText.color = Color.Lerp (Color.cyan, Color.green, t);
 				}
 				if (atHiScore == true)
 				{
-					hTexty.color = Color.Lerp (Color.cyan, Color.green, t);
+					hiScoreText.color = Color.Lerp (Color.cyan, Color.green, t);
 				}
 				if (atGameOver == true)
 				{
-					gTexty.color = Color.Lerp (Color.cyan, Color.green, t);
+					gameOverText.color = Color.Lerp (Color.cyan, Color.green, t);
 				}
 
 				ps.startColor = Color.Lerp (Color.cyan, Color.green, t);
@@ -156,15 +156,15 @@ public class colorSwap : MonoBehaviour {
 
 				if (atMain == true)
 				{
-					texty.color = Color.Lerp (Color.green, Color.yellow, t);
+					titleText.color = Color.Lerp (Color.green, Color.yellow, t);
 				}
 				if (atHiScore == true)
 				{
-					hTexty.color = Color.Lerp (Color.green, Color.yellow, t);
+					hiScoreText.color = Color.Lerp (Color.green, Color.yellow, t);
 				}
 				if (atGameOver == true)
 				{
-					gTexty.color = Color.Lerp (Color.green, Color.yellow, t);
+					gameOverText.color = Color.Lerp (Color.green, Color.yellow, t);
 				}
 
 				ps.startColor = Color.Lerp (Color.green, Color.yellow, t);
@@ -179,15 +179,15 @@ public class colorSwap : MonoBehaviour {
 
 				if (atMain == true)
 				{
-					texty.color = Color.Lerp (Color.yellow, Color.red, t);
+					titleText.color = Color.Lerp (Color.yellow, Color.red, t);
 				}
 				if (atHiScore == true)
 				{
-					hTexty.color = Color.Lerp (Color.yellow, Color.red, t);
+					hiScoreText.color = Color.Lerp (Color.yellow, Color.red, t);
 				}
 				if (atGameOver == true)
 				{
-					gTexty.color = Color.Lerp (Color.yellow, Color.red, t);
+					gameOverText.color = Color.Lerp (Color.yellow, Color.red, t);
 				}
 
 				ps.startColor = Color.Lerp (Color.yellow, Color.red, t);
