@@ -81,7 +81,7 @@ public class Main : MonoBehaviour {
     public GameObject partEmit3;
     public GameObject partEmit4;
     private bool startedPlay;
-    private int disInt = 1;
+    private int countdownStage = 1;
     private bool isGo = true;
     public Color black;
     public GameObject mainSource2;
@@ -95,8 +95,8 @@ public class Main : MonoBehaviour {
     public GameObject hiScoreAtGameOver;
     public float maxx;
     public float minx;
-    private int touchint;
-    private Vector2 touchi;
+    private int touchDirection;
+    private Vector2 touchPosition;
     private Touch touch;
     private int muted;
     private bool beganTouch;
@@ -127,7 +127,7 @@ public class Main : MonoBehaviour {
             touch = Input.GetTouch(0);
         }
         if (Input.touchCount > 0) {
-            touchi = touch.position;
+            touchPosition = touch.position;
         }
         // Waits for the camera move started in startPlay or playAgain to finish before the
         // countdown begins.
@@ -145,32 +145,32 @@ public class Main : MonoBehaviour {
                 StartCoroutine("loseGame");
             }
 
-            // Any frame without a new touch resets touchint to 0, so a touch counts only on the
+            // Any frame without a new touch resets touchDirection to 0, so a touch counts only on the
             // frame it begins.
             if (Input.touchCount > 0 && touch.phase == TouchPhase.Began) {
                 beganTouch = true;
                 // Directions are 1 up, 2 right, 3 down, 4 left, matching boxNum1/boxNum2 and the
                 // key checks below. Up and down need the touch inside the middle band; outside it
                 // the side of the screen decides.
-                if(touchi.y > Screen.height/2 && touchi.x > minx && touchi.x < maxx){
-                    touchint = 1;
-                }else if(touchi.y < Screen.height/2 && touchi.x > minx && touchi.x < maxx){
-                    touchint = 3;
-                }else if (touchi.x > Screen.width/2){
-                    touchint = 2;
-                }else if(touchi.x < Screen.width/2){
-                    touchint = 4;
+                if(touchPosition.y > Screen.height/2 && touchPosition.x > minx && touchPosition.x < maxx){
+                    touchDirection = 1;
+                }else if(touchPosition.y < Screen.height/2 && touchPosition.x > minx && touchPosition.x < maxx){
+                    touchDirection = 3;
+                }else if (touchPosition.x > Screen.width/2){
+                    touchDirection = 2;
+                }else if(touchPosition.x < Screen.width/2){
+                    touchDirection = 4;
                 }
             }else{
-                touchint = 0;
+                touchDirection = 0;
                 beganTouch = false;
             }
 
             // boxNum1 is the target while the Mat1 faces show (isFlipped true), boxNum2 while the
             // Mat2 faces show; a correct answer flips to the other set and rerolls it.
-            if (boxNum1 == touchint && isFlipped == true){
+            if (boxNum1 == touchDirection && isFlipped == true){
                 rightFlipBackwards();
-            }else if(boxNum2 == touchint && isFlipped == false){
+            }else if(boxNum2 == touchDirection && isFlipped == false){
                 rightFlip();
             }else if (beganTouch == true){
                 StartCoroutine("loseGame");
@@ -268,7 +268,7 @@ public class Main : MonoBehaviour {
     /// resets the timer.
     /// </summary>
     void rightFlipBackwards() {
-        touchint = 0;
+        touchDirection = 0;
         anim.Play("rotateBackwards");
         isFlipped = false;
         if(arrayInt == 1){
@@ -297,7 +297,7 @@ public class Main : MonoBehaviour {
     /// Correct answer while the Mat2 side showed: rotates to the Mat1 side and colours it.
     /// </summary>
     void rightFlip() {
-        touchint = 0;
+        touchDirection = 0;
         anim.Play("rotateAll");
         isFlipped = true;
         if (arrayInt == 1)
@@ -337,34 +337,34 @@ public class Main : MonoBehaviour {
   	}
 
     /// <summary>
-    /// Countdown: "Ready...", then "GO!!!!", then the first flip and play begins. disInt records
+    /// Countdown: "Ready...", then "GO!!!!", then the first flip and play begins. countdownStage records
     /// the stage so later stages are skipped on a new run until loseGame sets it back to 1.
     /// </summary>
     IEnumerator startSec(){
         yield  return new WaitForSeconds(seconds);
-        if (disInt == 1)
+        if (countdownStage == 1)
         {
             readyGoText.GetComponent<TextMesh>().text = string.Format("Ready...");
             mainSource2.SetActive(true);
             mainSource2.GetComponent<AudioSource>().volume = 1;
             yield return new WaitForSeconds(seconds);
-            disInt = 2;
+            countdownStage = 2;
         }
-        if (disInt == 2 && isGo == true)
+        if (countdownStage == 2 && isGo == true)
         {
             readyGoText.GetComponent<TextMesh>().text = string.Format("GO!!!!");
             yield return new WaitForSeconds(secs2);
-            disInt = 3;
+            countdownStage = 3;
             isGo = false;
         }
-        if (disInt == 3)
+        if (countdownStage == 3)
         {
             readyGoText.GetComponent<TextMesh>().text = string.Format("");
             // The first flip picks whichever side is not showing, so isFlipped always names the
             // side that was just coloured.
             if (inPlay == false)
             {
-                disInt = 3;
+                countdownStage = 3;
                 if (isFlipped == false)
                 {
                     anim.Play("rotateAll");
@@ -453,13 +453,13 @@ public class Main : MonoBehaviour {
     /// </summary>
     IEnumerator loseGame() {
         StartCoroutine("fadeOut2");
-        touchint = 0;
+        touchDirection = 0;
         inPlay = false;
         startedPlay = false;
         timer.endTimer();
         readyGoText.GetComponent<TextMesh>().text = string.Format("Lose...");
         cameraAnim.Play("lose");
-        disInt = 1;
+        countdownStage = 1;
         // Scores are ranked and saved before the Hi Score text reads hi1.
         checkForNewHiScores();
         hiScoreAtGameOver.GetComponent<TextMesh>().text = string.Format("Hi Score: " + hi1);
